@@ -66,6 +66,7 @@ namespace Autodesk.Consulting.C3D.Aquaplaning {
             Process.lblAquaplaningCalcs2 = lblAquaplaningCalcs2;
 
             Process.txtTextureDepth = txtTextureDepth;
+            Process.txtIntensity = txtIntensity;
             Process.txtDesignSpeed = cmbDesignSpeed;
             Process.txtLimit = txtLimit;
 

@@ -82,7 +82,7 @@ namespace Autodesk.Consulting.C3D.Aquaplaning.Utils
             ExcelDataList.Add(""); ExcelDataList.Add("Design Speed (km/h)"); ExcelDataList.Add($"{double.Parse(frmDrip.DesignSpeed)}");
             ExcelDataList.Add(""); string lowhigh = ""; if (frmDrip.Friction) { lowhigh = "High"; } else { lowhigh = "Low"; }
             ExcelDataList.Add("Is Friction Demand High/Low"); ExcelDataList.Add(lowhigh); ExcelDataList.Add("");
-            ExcelDataList.Add(""); ExcelDataList.Add(""); ExcelDataList.Add(""); ExcelDataList.Add(""); ExcelDataList.Add(""); ExcelDataList.Add(""); ExcelDataList.Add("");
+            ExcelDataList.Add(""); ExcelDataList.Add(""); ExcelDataList.Add(""); ExcelDataList.Add(""); ExcelDataList.Add(""); ExcelDataList.Add("");
             // Rows 1-29 of the sheet are fixed, so the segment table always starts at row 30;
             // index tracks the last table row and FormatDataCells and AddGraphtoWorksheet address
             // every later row relative to it.
@@ -112,7 +112,7 @@ namespace Autodesk.Consulting.C3D.Aquaplaning.Utils
             ExcelDataList.Add("|Total (m)");
             ExcelDataList.Add("|||||||Warnings Legend");
             ExcelDataList.Add("");
-            ExcelDataList.Add(""); ExcelDataList.Add(""); ExcelDataList.Add(""); 
+            ExcelDataList.Add(""); ExcelDataList.Add(""); 
             ExcelDataList.Add($"|||||||*Between {aquaplane.DepthRange[0]} - {aquaplane.DepthRange[1]}mm");
             ExcelDataList.Add($"|||||||*Between {aquaplane.DepthRange[1]} - {aquaplane.DepthRange[2]}mm");
             ExcelDataList.Add($"|||||||*Greater than {aquaplane.DepthRange[2]}mm");

@@ -2,6 +2,8 @@ using System.Diagnostics;
 
 namespace Autodesk.Consulting.C3D.Aquaplaning.Utils
 {
+    using Process = System.Diagnostics.Process;
+
     public static class SystemUtils
     {
         /// <summary>
