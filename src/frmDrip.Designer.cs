@@ -417,6 +417,9 @@ namespace Autodesk.Consulting.C3D.Aquaplaning {
             // 
             this.splitContainer2.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
             this.splitContainer2.Dock = System.Windows.Forms.DockStyle.Fill;
+            // Its own scale mode, so that Mono also scales the controls of this nested container.
+            this.splitContainer2.AutoScaleDimensions = new System.Drawing.SizeF(10F, 25F);
+            this.splitContainer2.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.splitContainer2.IsSplitterFixed = true;
             this.splitContainer2.Location = new System.Drawing.Point(0, 0);
             this.splitContainer2.Name = "splitContainer2";
