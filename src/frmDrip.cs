@@ -83,7 +83,7 @@ namespace Autodesk.Consulting.C3D.Aquaplaning {
             txtLimit.Enabled = false;
 
             // Must run before UpdateFormFromDrawingXML, which reads XMLUtils.dwg; if loading
-            // throws, the error is only shown and dwg may still be unset.
+            // throws, the error is shown and a fresh record is used.
             UpdateXMLFromFile(XMLUtils.xmlFileName);
             InitialiseComboBoxSurface(cmbSurface);
             InitialiseComboBoxFromArray(cmbDesignSpeed);
@@ -153,6 +153,7 @@ namespace Autodesk.Consulting.C3D.Aquaplaning {
             }
             catch (Exception ex) {
                 MessageBox.Show("Cannot open XML File. " + ex.Message);
+                XMLUtils.InitializeObject(acDoc.Name);
             }
 
         }

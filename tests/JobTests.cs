@@ -61,6 +61,25 @@ namespace Aquaplaning.Tests
             Assert.Equal(100, speeds.SelectedItem);
             Assert.Equal(new[] { 30, 40, 50, 60, 70, 80, 90, 100, 110, 120 }, speeds.Items.Cast<int>());
             Assert.Equal(new[] { "Plane", "Second" }, Ctl<ComboBox>(form, "cmbSurface").Items.Cast<string>());
+
+            // An unreadable file: the error is shown and the window opens with a fresh record.
+            Run("", form.Close);
+            File.WriteAllText(Path.Combine(Dir, "DripSettings.xml"), "<Drawings><DrawingXML>");
+            int shown = 0;
+            var timer = new Timer { Interval = 50 };
+            timer.Tick += (sender, e) =>
+            {
+                foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => !(f is frmDrip)).ToList())
+                {
+                    shown++;
+                    box.Close();
+                }
+            };
+            timer.Start();
+            try { form = Window(); }
+            finally { timer.Dispose(); }
+            Assert.Equal(1, shown);
+            Assert.Equal("", Ctl<TextBox>(form, "txtIntersection").Text);
         }
 
         [Fact]
@@ -78,7 +97,8 @@ namespace Aquaplaning.Tests
         [Fact]
         public void Job4_TerminatorPickNamesSiteOrCorridorFeatureLineAndLetsTheUserChooseOne()
         {
-            Open();
+            // Loose (y=6) belongs to no site.
+            Open("featureline Loose 0,6,100.24 20,6,100.24\n" + Plane);
             frmDrip form = Window();
             TextBox terminator = Ctl<TextBox>(form, "txtTerminator");
             // Any selection dialog gets its second feature line chosen.
@@ -98,6 +118,8 @@ namespace Aquaplaning.Tests
             {
                 Click(form, "btnTerminator", "15,1.2\n");
                 Assert.Equal("Site1-><none>", terminator.Text);
+                Click(form, "btnTerminator", "15,6.2\n");
+                Assert.Equal("-><none>", terminator.Text);
                 Click(form, "btnTerminator", "15,8.5\n");
                 Assert.Equal("Road->Crown", terminator.Text);
                 Assert.Null(offered);
@@ -248,20 +270,24 @@ namespace Aquaplaning.Tests
             var points = new[] { new Point3d(0, 0, 0), new Point3d(3, 4, 10), new Point3d(3, 10, 0) }.ToList();
 
             Assert.Equal("11.000", PolylineUtils.GetPolyline2dLength(PolylineUtils.Create3DPolylineFromPointList(points)));
+            // The 2D polyline is committed to the drawing, and GetPolyline reads it back.
             Polyline plan = PolylineUtils.Create2DPolylineFromPointList(db, points);
+            Assert.False(plan.ObjectId.IsNull);
             Assert.Contains("(0.000,0.000,0.000) (3.000,4.000,0.000) (3.000,10.000,0.000)", Run("", () =>
-                Autodesk.AutoCAD.GraphicsInterface.TransientManager.CurrentTransientManager.AddTransient(plan, 0, 0, null)));
-            ObjectId id;
+                Autodesk.AutoCAD.GraphicsInterface.TransientManager.CurrentTransientManager.AddTransient(
+                    PolylineUtils.GetPolyline(db, plan.ObjectId), 0, 0, null)));
+            Assert.Null(PolylineUtils.GetPolyline(db, CivilApplication.ActiveDocument.GetSurfaceIds()[0]));
+            // A 3D polyline in the drawing is read through its vertex ids.
             using (Transaction tr = db.TransactionManager.StartTransaction())
             {
                 var table = (BlockTable)tr.GetObject(db.BlockTableId, OpenMode.ForRead);
                 var space = (BlockTableRecord)tr.GetObject(table[BlockTableRecord.ModelSpace], OpenMode.ForWrite);
-                id = space.AppendEntity(plan);
-                tr.AddNewlyCreatedDBObject(plan, true);
+                Polyline3d drawn = PolylineUtils.Create3DPolylineFromPointList(points);
+                space.AppendEntity(drawn);
+                tr.AddNewlyCreatedDBObject(drawn, true);
+                Assert.Equal("11.000", PolylineUtils.GetPolyline2dLength(drawn));
                 tr.Commit();
             }
-            Assert.Same(plan, PolylineUtils.GetPolyline(db, id));
-            Assert.Null(PolylineUtils.GetPolyline(db, CivilApplication.ActiveDocument.GetSurfaceIds()[0]));
 
             frmDrip form = Ready();
             Click(form, "btnDrip");
@@ -271,13 +297,13 @@ namespace Aquaplaning.Tests
             Run("", () => excel = new ExcelUtils(form, aquaplane, AcApp.DocumentManager.MdiActiveDocument));
 
             Assert.Equal("Aquaplaning Potential Assessment", excel.ReadCell(0, 0));
+            Assert.Equal("1", excel.ReadCell(9, 0));
             excel.WriteToCell(0, 9, "note");
             Assert.Equal("note", excel.ReadCell(0, 9));
             Assert.Equal("", excel.ReadCell(0, 12));
-            // Fills K1:L2; ReadRange reads from K1 (1-based) and leaves its last row and column out.
+            // Fills K1:L2; ReadRange reads K1:M2 (1-based), the empty M1 and M2 as "".
             excel.WriteRange(0, 10, 2, 12, new[,] { { "a", "b" }, { "c", "d" } });
-            string[,] read = excel.ReadRange(1, 11, 4, 14);
-            Assert.Equal(new[] { "a", "b", "c", "d" }, new[] { read[0, 0], read[0, 1], read[1, 0], read[1, 1] });
+            Assert.Equal(new[] { "a", "b", "", "c", "d", "" }, excel.ReadRange(1, 11, 2, 13).Cast<string>());
             excel.SelectWorksheet(1);
             excel.ProtectSheet();
             excel.Save();

@@ -78,8 +78,8 @@ namespace Autodesk.Consulting.C3D.Aquaplaning.Data
             }
             
 
-            // Only the first returned path is used.
-            var profilRenderingId = flowpath[0];
+            // Only the first returned path is used; an empty collection counts as no flowpath.
+            var profilRenderingId = flowpath.Count > 0 ? flowpath[0] : ObjectId.Null;
 
             // A zero handle is taken to mean that no flowpath was created.
             if (profilRenderingId.Handle.Value != 0)

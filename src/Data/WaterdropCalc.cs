@@ -101,6 +101,7 @@ namespace Autodesk.Consulting.C3D.Aquaplaning.Data
                     Point3dListDripCalc = Point3dListDripCalc.Concat(ptsCalc).ToList();
                     i++;
                 }
+                foreach (DBObject segment in curveSegments) { segment.Dispose(); }
                 // Adjacent segments share their end points, so duplicates are dropped before the
                 // polyline is rebuilt.
                 Point3dListDripCalc = Point3dListDripCalc.Distinct().ToList();

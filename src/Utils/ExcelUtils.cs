@@ -309,7 +309,7 @@ namespace Autodesk.Consulting.C3D.Aquaplaning.Utils
             //Need to increment as c# defaults to 0 base.
             row++; col++;
             if (ws.Cells[row, col].Value2 != null)
-            { return ws.Cells[row, col].Value2; }
+            { return ws.Cells[row, col].Value2.ToString(); }
             else
             { return ""; }
         }
@@ -325,11 +325,10 @@ namespace Autodesk.Consulting.C3D.Aquaplaning.Utils
         {
             Excel.Range range = ws.Range[ws.Cells[startRow, startCol], ws.Cells[endRow, endCol]];
             object[,] allCellValues = range.Value2;
-            // Excel returns a 1-based object array. The loops start at 1 and stop before the size
-            // difference, so the last row and column of the range are not copied and row and
-            // column 0 of the result stay null.
-            string[,] allCellStrings = new string[endRow - startRow, endCol - startCol];
-            for (int i = 1; i < endRow - startRow; i++) { for (int j = 1; j < endCol - startCol; j++) { allCellStrings[i - 1, j - 1] = allCellValues[i, j].ToString(); } }
+            // Excel returns a 1-based object array; every row and column of the range is copied,
+            // and an empty cell gives "".
+            string[,] allCellStrings = new string[endRow - startRow + 1, endCol - startCol + 1];
+            for (int i = 1; i <= endRow - startRow + 1; i++) { for (int j = 1; j <= endCol - startCol + 1; j++) { allCellStrings[i - 1, j - 1] = Convert.ToString(allCellValues[i, j]); } }
             return allCellStrings;
         }
 

@@ -18,9 +18,8 @@ namespace Autodesk.Consulting.C3D.Aquaplaning.Utils
         public static Polyline Create2DPolylineFromPointList(Database db, List<Point3d> ptList)
         {
             Polyline pline = new Polyline();
-            // The polyline is appended to model space inside this transaction, but the transaction
-            // is never committed, so it is aborted on dispose and the returned entity ends up
-            // outside the drawing.
+            // The polyline is appended to model space and the transaction committed, so the
+            // returned entity is in the drawing.
             using (Transaction trans = db.TransactionManager.StartTransaction())
             {
                 BlockTable bt = trans.GetObject(db.BlockTableId, OpenMode.ForRead) as BlockTable;
@@ -34,6 +33,7 @@ namespace Autodesk.Consulting.C3D.Aquaplaning.Utils
                 }
                 btr.AppendEntity(pline);
                 trans.AddNewlyCreatedDBObject(pline, true);
+                trans.Commit();
                 return pline;
             }
         }
@@ -47,12 +47,12 @@ namespace Autodesk.Consulting.C3D.Aquaplaning.Utils
         public static Polyline GetPolyline(Database db, ObjectId id)
         {
             Polyline pline = null;
-            // An open-close transaction is used here, so the returned object has already been
-            // closed by the time the caller reads it.
+            // An open-close transaction closes the object when it ends, so a copy is returned that
+            // the caller can still read.
             using (Transaction tr = db.TransactionManager.StartOpenCloseTransaction())
             {
                 // The result is null when the id refers to something other than a Polyline.
-                pline = tr.GetObject(id, OpenMode.ForRead) as Polyline;
+                pline = tr.GetObject(id, OpenMode.ForRead).Clone() as Polyline;
                 tr.Commit();
             }
             return pline;
@@ -110,10 +110,11 @@ namespace Autodesk.Consulting.C3D.Aquaplaning.Utils
         public static List<Point3d> GetPolyline3dPoints(Polyline3d poly3d)
         {
             List<Point3d> ptLIst = new List<Point3d>();
-            // Iterating a Polyline3d directly yields its vertices, which may require the polyline
-            // to be open in a transaction.
-            foreach (PolylineVertex3d v in poly3d)
+            // A polyline in a database yields its vertex ids, which are opened in the caller's
+            // transaction; one outside a database yields the vertices themselves.
+            foreach (object item in poly3d)
             {
+                var v = item as PolylineVertex3d ?? (PolylineVertex3d)((ObjectId)item).GetObject(OpenMode.ForRead);
                 var pt = new Point3d(v.Position.X, v.Position.Y, v.Position.Z);
                 ptLIst.Add(pt);
             }

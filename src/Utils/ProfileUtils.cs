@@ -44,10 +44,9 @@ namespace Autodesk.Consulting.C3D.Aquaplaning.Utils
                     case "Autodesk.Civil.DatabaseServices.FeatureLine":
                         ptList = GetFeatureLinePoints(per);
                         Autodesk.Civil.DatabaseServices.FeatureLine fl = dbObj as Autodesk.Civil.DatabaseServices.FeatureLine;
-                        // Site lookup assumes the feature line belongs to a site, since SiteId is
-                        // opened without a null check.
-                        Autodesk.Civil.DatabaseServices.Site site = trans.GetObject(fl.SiteId, OpenMode.ForRead) as Autodesk.Civil.DatabaseServices.Site;
-                        SiteName = site.Name;
+                        // A feature line that belongs to no site keeps the empty site name.
+                        Autodesk.Civil.DatabaseServices.Site site = fl.SiteId.IsNull ? null : trans.GetObject(fl.SiteId, OpenMode.ForRead) as Autodesk.Civil.DatabaseServices.Site;
+                        SiteName = site == null ? "" : site.Name;
                         IsCorridor = false;
                         break;
                 }
@@ -138,6 +137,7 @@ namespace Autodesk.Consulting.C3D.Aquaplaning.Utils
                         // the break stops the search so each feature line is added at most once.
                         boolSelected = boolSelected || DoLinesIntersect(line, line3, ref ptIntersection);
                         boolSelected = boolSelected || DoLinesIntersect(line2, line3, ref ptIntersection);
+                        line3.Dispose();
 
                         if (boolSelected)
                         {
@@ -146,6 +146,8 @@ namespace Autodesk.Consulting.C3D.Aquaplaning.Utils
                         }
                     }
                 }
+                line.Dispose();
+                line2.Dispose();
 
                 // With exactly one hit it is used directly, and with several hits the user chooses
                 // one from a dialog. With no hits, the list stays empty.

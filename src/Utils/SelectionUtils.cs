@@ -49,9 +49,10 @@ namespace Autodesk.Consulting.C3D.Aquaplaning.Utils
             #region Initialize static variable
             featureOId = resFL.ObjectId;
             featurePoint = resFL.PickedPoint;
-            // This stores the type of the prompt result object and not the type of the picked
-            // entity.
-            featureType = resFL.GetType();
+            using (Transaction tr = featureOId.Database.TransactionManager.StartOpenCloseTransaction())
+            {
+                featureType = tr.GetObject(featureOId, OpenMode.ForRead).GetType();
+            }
             #endregion
             return true;
         }

@@ -114,6 +114,14 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public void Dispose()
         {
         }
+
+        // A copy outside any database.
+        public virtual object Clone()
+        {
+            var copy = (DBObject)MemberwiseClone();
+            copy.ObjectId = ObjectId.Null;
+            return copy;
+        }
     }
 
     public class BlockTable : DBObject

@@ -10,6 +10,7 @@ using Autodesk.Civil.DatabaseServices;
 namespace Autodesk.AutoCAD.ApplicationServices
 {
     // One record a line: tin NAME / tri P P P / site NAME / featureline NAME P.. / corridor NAME / code CODE P..
+    // A feature line before any site belongs to no site.
     internal static class DrawingFile
     {
         internal static Database Read(string path)
@@ -41,7 +42,7 @@ namespace Autodesk.AutoCAD.ApplicationServices
                         db.Add(site);
                         break;
                     case "featureline":
-                        modelSpace.AppendEntity(new FeatureLine(f[1], site.ObjectId, Points(f, 2)));
+                        modelSpace.AppendEntity(new FeatureLine(f[1], site == null ? ObjectId.Null : site.ObjectId, Points(f, 2)));
                         break;
                     case "corridor":
                         corridor = new Corridor { Name = f[1] };

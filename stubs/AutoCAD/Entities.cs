@@ -79,11 +79,18 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
     public class Polyline : Entity
     {
-        private readonly List<Point2d> points = new List<Point2d>();
+        private List<Point2d> points = new List<Point2d>();
 
         public void AddVertexAt(int index, Point2d pt, double bulge, double startWidth, double endWidth)
         {
             points.Insert(index, pt);
+        }
+
+        public override object Clone()
+        {
+            var copy = (Polyline)base.Clone();
+            copy.points = new List<Point2d>(points);
+            return copy;
         }
 
         internal override IList<Point3d> Vertices()

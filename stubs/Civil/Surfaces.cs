@@ -38,9 +38,9 @@ namespace Autodesk.Civil.DatabaseServices
         {
             List<Point3d> path = Trace(location.X, location.Y);
             var ids = new ObjectIdCollection();
+            // No path leaves the collection empty.
             if (path.Count < 2)
             {
-                ids.Add(ObjectId.Null);
                 return ids;
             }
             var poly = new Polyline3d(Poly3dType.SimplePoly, new Point3dCollection(path.ToArray()), false);
