@@ -208,7 +208,7 @@ namespace Autodesk.Consulting.C3D.Aquaplaning {
                 return;
             }
 
-            if (this.waterDrop == null) {
+            if (this.waterDrop == null || !this.waterDrop.IsValid) {
                 lblWarnings.Text = "No Waterdrop Object found. Please select.";
                 return;
             }
@@ -397,8 +397,10 @@ namespace Autodesk.Consulting.C3D.Aquaplaning {
                     ProfileUtils PRF = new ProfileUtils();
                     ptListFeatureline = PRF.CreatePointListFactory(SelectionUtils.resFL);
 
-                    // Cancel eg Esc for selection.
+                    // No points, e.g. no feature line under the pick box: no terminator is left.
                     if (ptListFeatureline.Count == 0) {
+                        ptListFeatureline = null;
+                        this.txtTerminator.Text = "";
                         this.Enabled = true;
                         return;
                     }

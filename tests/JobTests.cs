@@ -135,6 +135,11 @@ namespace Aquaplaning.Tests
             Assert.Equal(new[] { "ETW", "Lane" }, offered);
             Assert.Equal("Road->Lane", terminator.Text);
             Assert.Equal(4, frmDrip.ptListFeatureline[0].Y);
+
+            // Past the end of Crown no feature line lies under the pick box: no terminator is left.
+            Click(form, "btnTerminator", "22.9,8\n");
+            Assert.Equal("", terminator.Text);
+            Assert.Null(frmDrip.ptListFeatureline);
         }
 
         [Fact]
@@ -179,6 +184,11 @@ namespace Aquaplaning.Tests
             Assert.Equal("Aquaplaning depth = 4.504mm", Ctl<Label>(form, "lblAquaplaningResult").Text);
             Assert.Equal(Color.IndianRed, Ctl<Label>(form, "lblAquaplaningCalcs1").ForeColor);
             Assert.Contains("Transient added: Line ACI 1 (5.000,2.500,100.100) (5.000,1.000,100.040)", output);
+
+            // A pick off the surface leaves no flow path to cut.
+            Click(form, "btnPoint", "30,30\n\n");
+            Click(form, "btnDrip");
+            Assert.Equal("No Waterdrop Object found. Please select.", Ctl<Label>(form, "lblWarnings").Text);
         }
 
         [Fact]
