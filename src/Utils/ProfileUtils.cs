@@ -45,8 +45,11 @@ namespace Autodesk.Consulting.C3D.Aquaplaning.Utils
                         ptList = GetFeatureLinePoints(per);
                         Autodesk.Civil.DatabaseServices.FeatureLine fl = dbObj as Autodesk.Civil.DatabaseServices.FeatureLine;
                         // A feature line that belongs to no site keeps the empty site name.
-                        Autodesk.Civil.DatabaseServices.Site site = fl.SiteId.IsNull ? null : trans.GetObject(fl.SiteId, OpenMode.ForRead) as Autodesk.Civil.DatabaseServices.Site;
-                        SiteName = site == null ? "" : site.Name;
+                        if (!fl.SiteId.IsNull)
+                        {
+                            Autodesk.Civil.DatabaseServices.Site site = trans.GetObject(fl.SiteId, OpenMode.ForRead) as Autodesk.Civil.DatabaseServices.Site;
+                            SiteName = site.Name;
+                        }
                         IsCorridor = false;
                         break;
                 }
