@@ -95,6 +95,25 @@ namespace Aquaplaning.Tests
             return form;
         }
 
+        /// <summary>
+        /// Runs the action while a timer hands every other window that opens (a dialog or a
+        /// message box) to answer.
+        /// </summary>
+        public static void Answering(Action<Form> answer, Action action)
+        {
+            var timer = new Timer { Interval = 50 };
+            timer.Tick += (sender, e) =>
+            {
+                foreach (Form other in Application.OpenForms.Cast<Form>().Where(f => !(f is frmDrip)).ToList())
+                {
+                    answer(other);
+                }
+            };
+            timer.Start();
+            try { action(); }
+            finally { timer.Dispose(); }
+        }
+
         public static int OpenWindows => Application.OpenForms.OfType<frmDrip>().Count();
 
         public static frmDrip OpenWindow => Application.OpenForms.OfType<frmDrip>().Single();

@@ -66,18 +66,7 @@ namespace Aquaplaning.Tests
             Run("", form.Close);
             File.WriteAllText(Path.Combine(Dir, "DripSettings.xml"), "<Drawings><DrawingXML>");
             int shown = 0;
-            var timer = new Timer { Interval = 50 };
-            timer.Tick += (sender, e) =>
-            {
-                foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => !(f is frmDrip)).ToList())
-                {
-                    shown++;
-                    box.Close();
-                }
-            };
-            timer.Start();
-            try { form = Window(); }
-            finally { timer.Dispose(); }
+            Answering(box => { shown++; box.Close(); }, () => form = Window());
             Assert.Equal(1, shown);
             Assert.Equal("", Ctl<TextBox>(form, "txtIntersection").Text);
         }
@@ -103,18 +92,13 @@ namespace Aquaplaning.Tests
             TextBox terminator = Ctl<TextBox>(form, "txtTerminator");
             // Any selection dialog gets its second feature line chosen.
             string[] offered = null;
-            var timer = new Timer { Interval = 50 };
-            timer.Tick += (sender, e) =>
+            Answering(dialog =>
             {
-                Form dialog = Application.OpenForms.OfType<frmSelectFeatureLine>().FirstOrDefault();
-                if (dialog == null) return;
                 ListBox list = Ctl<ListBox>(dialog, "lstFeatureLines");
                 offered = list.Items.Cast<FeatureLineInstance>().Select(f => f.Name).ToArray();
                 list.SelectedIndex = Math.Min(1, list.Items.Count - 1);
                 Ctl<Button>(dialog, "btnOK").PerformClick();
-            };
-            timer.Start();
-            try
+            }, () =>
             {
                 Click(form, "btnTerminator", "15,1.2\n");
                 Assert.Equal("Site1-><none>", terminator.Text);
@@ -126,11 +110,7 @@ namespace Aquaplaning.Tests
 
                 // ETW (y=3) and Lane (y=4) both lie under the pick box.
                 Click(form, "btnTerminator", "15,3.5\n");
-            }
-            finally
-            {
-                timer.Dispose();
-            }
+            });
 
             Assert.Equal(new[] { "ETW", "Lane" }, offered);
             Assert.Equal("Road->Lane", terminator.Text);
