@@ -30,10 +30,6 @@ namespace Autodesk.Consulting.C3D.Aquaplaning.Data
             poly3DFeatureline = entity;
             this.intersect = intersect;
 
-            db = db; 
-            trans = trans; 
-            tinSurface = tinSurface;
-
             IsValid = false;
 
             Point3dListDrip = new List<Point3d>();
