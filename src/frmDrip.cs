@@ -261,8 +261,6 @@ namespace Autodesk.Consulting.C3D.Aquaplaning {
 
             using (Transaction tr = acDBDoc.TransactionManager.StartTransaction()) {
 
-                Polyline3d polyline3d = new Polyline3d();
-
                 // This return leaves the transaction uncommitted; disposing it aborts, which is
                 // harmless because nothing was written.
                 if (frmDrip.ptListFeatureline == null) {
@@ -271,13 +269,11 @@ namespace Autodesk.Consulting.C3D.Aquaplaning {
                 }
 
                 
-                polyline3d = PolylineUtils.Create3DPolylineFromPointList(ptListFeatureline);
-
-                Polyline3d waterdropPolyline = new Polyline3d();
+                Polyline3d polyline3d = PolylineUtils.Create3DPolylineFromPointList(ptListFeatureline);
 
                 // The flow path comes from the last picked Waterdrop, not from the X/Y textboxes;
                 // ptRefPoint built above is not passed on.
-                waterdropPolyline = PolylineUtils.Create3DPolylineFromPointList(waterDrop.Point3dListDrip);
+                Polyline3d waterdropPolyline = PolylineUtils.Create3DPolylineFromPointList(waterDrop.Point3dListDrip);
 
                 // The intersection number must parse as an integer; Convert.ToInt32 throws on
                 // empty or non-numeric text.

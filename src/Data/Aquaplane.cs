@@ -66,10 +66,9 @@ namespace Autodesk.Consulting.C3D.Aquaplaning.Data
         /// <param name="ptList"></param>
         private void GetAquaplaneSegments(List<Point3d> ptList)
         {
-            List<double> ddLst = new List<double>();
             // There are three ascending depth limits in mm, and each segment is placed in one of
             // four colour bands.
-            ddLst = GetAquaplaneDepthRanges(Convert.ToDouble(frmDrip.DesignSpeed), frmDrip.Friction);
+            List<double> ddLst = GetAquaplaneDepthRanges(Convert.ToDouble(frmDrip.DesignSpeed), frmDrip.Friction);
 
             for (var ct = 1; ct < ptList.Count; ct++)
             {

@@ -35,7 +35,7 @@ namespace Autodesk.Consulting.C3D.Aquaplaning.Data
                     // with both lists empty.
                     if (obj.GetType() != typeof(Corridor)) return;
 
-                    var corridor = obj as Entity as Corridor;
+                    var corridor = obj as Corridor;
                     var blockTable = trans.GetObject(db.BlockTableId, OpenMode.ForRead) as BlockTable;
                     trans.GetObject(blockTable[BlockTableRecord.ModelSpace],
                                                 OpenMode.ForWrite);

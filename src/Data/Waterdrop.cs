@@ -63,7 +63,7 @@ namespace Autodesk.Consulting.C3D.Aquaplaning.Data
         /// </summary>
         public void ProcessWaterdrop()
         {
-            ObjectIdCollection flowpath = new ObjectIdCollection();
+            ObjectIdCollection flowpath;
 
             try
             {
@@ -72,7 +72,6 @@ namespace Autodesk.Consulting.C3D.Aquaplaning.Data
             }
             catch (Exception)
             {
-                flowpath = null;
                 IsValid = false;
                 return;
             }

@@ -87,13 +87,11 @@ namespace Autodesk.Consulting.C3D.Aquaplaning.Data
 
                 int i = 0;
 
-                List<Point3d> ptsCalc = new List<Point3d>();
-
                 DBObjectCollection curveSegments = poly3DDrip.GetSplitCurves(new Autodesk.AutoCAD.Geometry.DoubleCollection(intPoints2.ToArray()));
 
                 while (i < intersect && i < curveSegments.Count)
                 {
-                    ptsCalc = PolylineUtils.GetPolyline3dPoints(curveSegments[i] as Polyline3d);
+                    List<Point3d> ptsCalc = PolylineUtils.GetPolyline3dPoints(curveSegments[i] as Polyline3d);
                     Point3dListDripCalc = Point3dListDripCalc.Concat(ptsCalc).ToList();
                     i++;
                 }

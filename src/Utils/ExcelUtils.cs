@@ -67,8 +67,8 @@ namespace Autodesk.Consulting.C3D.Aquaplaning.Utils
                     return false;
                 }
             }
-            catch (IOException ex) { return true; }
-            catch (Exception ex) { return true; }
+            catch (IOException) { return true; }
+            catch (Exception) { return true; }
         }
 
         public void AddData()

@@ -65,8 +65,7 @@ namespace Autodesk.Consulting.C3D.Aquaplaning.Utils
         /// <returns></returns>
         public static string GetPolyline2dLength(Polyline3d poly3d)
         {
-            List<Point3d> ptList = new List<Point3d>();
-            ptList = GetPolyline3dPoints(poly3d);
+            List<Point3d> ptList = GetPolyline3dPoints(poly3d);
             double length;
             double totalLength = 0;
             // Only plan length is summed and Z is ignored, so a segment from (0,0,0) to (3,4,10)

@@ -76,7 +76,6 @@ namespace Autodesk.Consulting.C3D.Aquaplaning.Utils
             using (Transaction trans = db.TransactionManager.StartTransaction())
             {
                 Point3d pt = per.PickedPoint;
-                var objId = per.ObjectId;
 
                 //Retrive the set system varaibles
                 int pickBox = Convert.ToInt32(Autodesk.AutoCAD.ApplicationServices.Application.GetSystemVariable("PICKBOX"));
