@@ -32,7 +32,7 @@ namespace Autodesk.Consulting.C3D.Aquaplaning
         public static Label lblAquaplaningCalcs2;
         public static TextBox txtTextureDepth;
         public static TextBox txtIntensity;
-        public static ComboBox txtDesignSpeed;
+        public static ComboBox cmbDesignSpeed;
         public static TextBox txtLimit;
     }
 }

@@ -67,7 +67,7 @@ namespace Autodesk.Consulting.C3D.Aquaplaning {
 
             Process.txtTextureDepth = txtTextureDepth;
             Process.txtIntensity = txtIntensity;
-            Process.txtDesignSpeed = cmbDesignSpeed;
+            Process.cmbDesignSpeed = cmbDesignSpeed;
             Process.txtLimit = txtLimit;
 
             // The terminator and limit are display-only: the terminator is filled by selection and

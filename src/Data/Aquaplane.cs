@@ -129,9 +129,9 @@ namespace Autodesk.Consulting.C3D.Aquaplaning.Data
         /// <returns></returns>
         internal static double DistanceBetweenTwoPoints(Point3d pt1, Point3d pt2)
         {
-            Point2d pt3d1 = new Point2d(pt1.X, pt1.Y);
-            Point2d pt3d2 = new Point2d(pt2.X, pt2.Y);
-            return pt3d1.GetDistanceTo(pt3d2);
+            Point2d pt2d1 = new Point2d(pt1.X, pt1.Y);
+            Point2d pt2d2 = new Point2d(pt2.X, pt2.Y);
+            return pt2d1.GetDistanceTo(pt2d2);
         }
 
         /// <summary>

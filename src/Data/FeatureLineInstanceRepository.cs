@@ -50,19 +50,19 @@ namespace Autodesk.Consulting.C3D.Aquaplaning.Data
                             foreach (CorridorFeatureLine mainFeature in mainFeatures)
                             {
                                 var pointcollection = mainFeature.FeatureLinePoints;
-                                var point = new Point3dCollection();
+                                var points = new Point3dCollection();
 
                                 foreach (FeatureLinePoint item in pointcollection)
                                 {
                                     var p = new Point3d(item.XYZ.X, item.XYZ.Y, item.XYZ.Z);
-                                    point.Add(p);
+                                    points.Add(p);
                                 }
 
                                 var feature = new FeatureLineInstance();
                                 // The name is the corridor code name, so several instances can
                                 // share one name.
                                 feature.Name = mainFeature.CodeName;
-                                feature.Points = point;
+                                feature.Points = points;
 
                                 FeatureLineRepository.Add(feature);
                             }

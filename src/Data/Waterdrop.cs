@@ -78,13 +78,13 @@ namespace Autodesk.Consulting.C3D.Aquaplaning.Data
             
 
             // Only the first returned path is used; an empty collection counts as no flowpath.
-            var profilRenderingId = flowpath.Count > 0 ? flowpath[0] : ObjectId.Null;
+            var flowpathId = flowpath.Count > 0 ? flowpath[0] : ObjectId.Null;
 
             // A zero handle is taken to mean that no flowpath was created.
-            if (profilRenderingId.Handle.Value != 0)
+            if (flowpathId.Handle.Value != 0)
             {
-                Poly3dDripId = profilRenderingId;
-                Poly3dDrip = profilRenderingId.GetObject(OpenMode.ForRead) as Polyline3d;
+                Poly3dDripId = flowpathId;
+                Poly3dDrip = flowpathId.GetObject(OpenMode.ForRead) as Polyline3d;
 
                 foreach (ObjectId oid in Poly3dDrip)
                 {

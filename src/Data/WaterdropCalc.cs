@@ -65,16 +65,16 @@ namespace Autodesk.Consulting.C3D.Aquaplaning.Data
             // At least one intersection
             if (intPoints.Count > 0)
             {
-                List<double> intPoints2 = new List<double>();
+                List<double> intParameters = new List<double>();
 
                 foreach (Point3d pt in intPoints)
                 {
                     // GetSplitCurves takes curve parameters, so each crossing is snapped onto the
                     // drip and turned into one.
-                    intPoints2.Add(poly3DDrip.GetParameterAtPoint(poly3DDrip.GetClosestPointTo(pt, false)));
+                    intParameters.Add(poly3DDrip.GetParameterAtPoint(poly3DDrip.GetClosestPointTo(pt, false)));
                 }
 
-                if(intPoints2.Count == 0)
+                if(intParameters.Count == 0)
                 {
                     IsValid = false;
                     return;
@@ -83,11 +83,11 @@ namespace Autodesk.Consulting.C3D.Aquaplaning.Data
                 // Ascending order makes the segments run from the drip start. With crossings at
                 // 2.5 and 7.1, intersect 1 keeps start to 2.5, and intersect 2 also keeps 2.5 to
                 // 7.1.
-                intPoints2.Sort();
+                intParameters.Sort();
 
                 int i = 0;
 
-                DBObjectCollection curveSegments = poly3DDrip.GetSplitCurves(new Autodesk.AutoCAD.Geometry.DoubleCollection(intPoints2.ToArray()));
+                DBObjectCollection curveSegments = poly3DDrip.GetSplitCurves(new Autodesk.AutoCAD.Geometry.DoubleCollection(intParameters.ToArray()));
 
                 while (i < intersect && i < curveSegments.Count)
                 {

@@ -260,15 +260,15 @@ namespace Autodesk.Consulting.C3D.Aquaplaning.Utils
             // over the point rows 30 to index.
             chart.FullSeriesCollection(1).Name = "=\"Flow Path Profile\""; chart.FullSeriesCollection(1).XValues = "=Aquaplaning!$B$30:$B$" + index;
             chart.FullSeriesCollection(1).Values = "=Aquaplaning!$D$30:$D$" + index;
-            int gi = 1;
+            int pointNumber = 1;
             foreach (Excel.Point point in chart.FullSeriesCollection(1).Points())
             {
                 point.HasDataLabel = true;
                 point.DataLabel.Font.Size = 8;
                 // Labels count from 1 in point order, matching the Point column.
-                point.DataLabel.Text = gi.ToString();
+                point.DataLabel.Text = pointNumber.ToString();
                 point.DataLabel.Position = Excel.XlDataLabelPosition.xlLabelPositionBelow;
-                gi++;
+                pointNumber++;
             }
             chart.ChartTitle.Select();
             _excel.Selection.Format.TextFrame2.TextRange.Font.Size = 12;

@@ -108,16 +108,16 @@ namespace Autodesk.Consulting.C3D.Aquaplaning.Utils
         /// <returns></returns>
         public static List<Point3d> GetPolyline3dPoints(Polyline3d poly3d)
         {
-            List<Point3d> ptLIst = new List<Point3d>();
+            List<Point3d> ptList = new List<Point3d>();
             // A polyline in a database yields its vertex ids, which are opened in the caller's
             // transaction; one outside a database yields the vertices themselves.
             foreach (object item in poly3d)
             {
                 var v = item as PolylineVertex3d ?? (PolylineVertex3d)((ObjectId)item).GetObject(OpenMode.ForRead);
                 var pt = new Point3d(v.Position.X, v.Position.Y, v.Position.Z);
-                ptLIst.Add(pt);
+                ptList.Add(pt);
             }
-            return ptLIst;
+            return ptList;
         }
     }
 }

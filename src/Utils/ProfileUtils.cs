@@ -81,28 +81,28 @@ namespace Autodesk.Consulting.C3D.Aquaplaning.Utils
                 int pickBox = Convert.ToInt32(Autodesk.AutoCAD.ApplicationServices.Application.GetSystemVariable("PICKBOX"));
                 // CVPORT holds the current viewport number, and it is passed as the viewport
                 // argument to the screen/world conversions.
-                int height = Convert.ToInt32(Autodesk.AutoCAD.ApplicationServices.Application.GetSystemVariable("cvport").ToString());
+                int viewport = Convert.ToInt32(Autodesk.AutoCAD.ApplicationServices.Application.GetSystemVariable("cvport").ToString());
 
                 Point3dCollection ptCol = new Point3dCollection();
 
                 // Transform screen coords to world coords
-                System.Windows.Point p0 = ed.PointToScreen(pt, height);
+                System.Windows.Point p0 = ed.PointToScreen(pt, viewport);
                 // A square of PICKBOX pixels on each side of the pick is built in screen space and
                 // mapped back to world coordinates, so the hit area follows the zoom level.
                 System.Windows.Point topLeft = new System.Windows.Point(p0.X - pickBox, p0.Y - pickBox);
-                Point3d worldPoint = ed.PointToWorld(topLeft, height);
+                Point3d worldPoint = ed.PointToWorld(topLeft, viewport);
                 ptCol.Add(worldPoint);
 
                 System.Windows.Point topRight = new System.Windows.Point(p0.X + pickBox, p0.Y - pickBox);
-                worldPoint = ed.PointToWorld(topRight, height);
+                worldPoint = ed.PointToWorld(topRight, viewport);
                 ptCol.Add(worldPoint);
 
                 System.Windows.Point bottomRight = new System.Windows.Point(p0.X + pickBox, p0.Y + pickBox);
-                worldPoint = ed.PointToWorld(bottomRight, height);
+                worldPoint = ed.PointToWorld(bottomRight, viewport);
                 ptCol.Add(worldPoint);
 
                 System.Windows.Point bottomLeft = new System.Windows.Point(p0.X - pickBox, p0.Y + pickBox);
-                worldPoint = ed.PointToWorld(bottomLeft, height);
+                worldPoint = ed.PointToWorld(bottomLeft, viewport);
                 ptCol.Add(worldPoint);
 
                 //Line extending from top left to bottom right
@@ -270,21 +270,21 @@ namespace Autodesk.Consulting.C3D.Aquaplaning.Utils
         public static bool DoLinesIntersect(Line L1, Line L2, ref PointXYZ ptIntersection)
         {
             double denominator = (L2.EndPoint.Y - L2.StartPoint.Y) * (L1.EndPoint.X - L1.StartPoint.X) - (L2.EndPoint.X - L2.StartPoint.X) * (L1.EndPoint.Y - L1.StartPoint.Y);
-            double u_numerator = (L2.EndPoint.X - L2.StartPoint.X) * (L1.StartPoint.Y - L2.StartPoint.Y) - (L2.EndPoint.Y - L2.StartPoint.Y) * (L1.StartPoint.X - L2.StartPoint.X);
-            double u_denumerator = (L1.EndPoint.X - L1.StartPoint.X) * (L1.StartPoint.Y - L2.StartPoint.Y) - (L1.EndPoint.Y - L1.StartPoint.Y) * (L1.StartPoint.X - L2.StartPoint.X);
+            double ua_numerator = (L2.EndPoint.X - L2.StartPoint.X) * (L1.StartPoint.Y - L2.StartPoint.Y) - (L2.EndPoint.Y - L2.StartPoint.Y) * (L1.StartPoint.X - L2.StartPoint.X);
+            double ub_numerator = (L1.EndPoint.X - L1.StartPoint.X) * (L1.StartPoint.Y - L2.StartPoint.Y) - (L1.EndPoint.Y - L1.StartPoint.Y) * (L1.StartPoint.X - L2.StartPoint.X);
 
             // A zero denominator means the lines are parallel or collinear, and that is reported
             // as no intersection, even when the segments overlap.
             if (denominator == 0) return false;
-            double unknownUA = u_numerator / denominator;
-            double unknownUB = u_denumerator / denominator;
+            double ua = ua_numerator / denominator;
+            double ub = ub_numerator / denominator;
 
             // For example, L1 (0,0)-(2,2) and L2 (0,2)-(2,0) give ua = ub = 0.5, so the
             // intersection point is (1,1).
-            if (unknownUA >= 0 && unknownUA <= 1 && unknownUB >= 0 && unknownUB <= 1)
+            if (ua >= 0 && ua <= 1 && ub >= 0 && ub <= 1)
             {
-                ptIntersection.X = L1.StartPoint.X + (unknownUA * (L1.EndPoint.X - L1.StartPoint.X));
-                ptIntersection.Y = L1.StartPoint.Y + (unknownUA * (L1.EndPoint.Y - L1.StartPoint.Y));
+                ptIntersection.X = L1.StartPoint.X + (ua * (L1.EndPoint.X - L1.StartPoint.X));
+                ptIntersection.Y = L1.StartPoint.Y + (ua * (L1.EndPoint.Y - L1.StartPoint.Y));
                 return true;
             }
             return false;
