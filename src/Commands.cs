@@ -31,8 +31,8 @@ namespace Autodesk.Consulting.C3D.Aquaplaning
             if (Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument.Name == "") return;
             frmDrip frmDripMain;
             {
-                // The counter is static and is never decremented, so only one window opens per
-                // session, even after it is closed.
+                // The counter is static and frmDrip resets it when it closes, so only one window
+                // is open at a time.
                 if (counter == 0)
                 {
                     frmDripMain = new frmDrip();

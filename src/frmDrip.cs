@@ -510,7 +510,7 @@ namespace Autodesk.Consulting.C3D.Aquaplaning {
 
         private void frmDrip_FormClosing(object sender, FormClosingEventArgs e) {
 
-            // Resets Commands.counter on close; its use is outside this file.
+            // Resets Commands.counter so the command can open the window again.
             Commands.counter = 0;
 
             if (waterDrop != null) {

@@ -105,8 +105,8 @@ namespace Autodesk.Consulting.C3D.Aquaplaning.Data
         {
             List<double> ddLst = new List<double>();
             // The looser limits 2.5/4.0/5.0 apply only below 80 with friction off. Any other
-            // combination uses 2.5/3.2/4.0. The non-short-circuit & gives the same result here.
-            if (designSpeed < 80 & friction == false)
+            // combination uses 2.5/3.2/4.0.
+            if (designSpeed < 80 && friction == false)
             {
                 ddLst.Add(2.5);
                 ddLst.Add(4.0);
