@@ -15,7 +15,7 @@ using AcApp = Autodesk.AutoCAD.ApplicationServices.Application;
 
 namespace Aquaplaning.Tests
 {
-    /// <summary>The rules the jobs rest on.</summary>
+    /// <summary>The rules that the window's work rests on.</summary>
     public class RuleTests : Harness
     {
         private static List<Point3d> Points(string text) => text.Split(' ').Select(p => p.Split(',')

@@ -18,11 +18,11 @@ using SysProcess = System.Diagnostics.Process;
 
 namespace Aquaplaning.Tests
 {
-    /// <summary>One test for each job of PLAN.md, driven through the window as the host does.</summary>
-    public class JobTests : Harness
+    /// <summary>One test for each thing the plug-in does, driven through the window as the host does.</summary>
+    public class WorkflowTests : Harness
     {
         [Fact]
-        public void Job1_CommandOpensOneWindowAtATimeAndNoneForAnUnnamedDrawing()
+        public void CommandOpensOneWindowAtATimeAndNoneForAnUnnamedDrawing()
         {
             Open();
             var command = new Commands();
@@ -42,7 +42,7 @@ namespace Aquaplaning.Tests
         }
 
         [Fact]
-        public void Job2_WindowOpensWithSavedSettingsSurfacesAndSpeeds()
+        public void WindowOpensWithSavedSettingsSurfacesAndSpeeds()
         {
             Open(TwoTins);
             File.WriteAllText(Path.Combine(Dir, "DripSettings.xml"),
@@ -72,7 +72,7 @@ namespace Aquaplaning.Tests
         }
 
         [Fact]
-        public void Job3_SurfaceListSetsTheSurfaceTheWaterdropRunsOn()
+        public void SurfaceListSetsTheSurfaceTheWaterdropRunsOn()
         {
             Open(TwoTins);
             frmDrip form = Window();
@@ -84,7 +84,7 @@ namespace Aquaplaning.Tests
         }
 
         [Fact]
-        public void Job4_TerminatorPickNamesSiteOrCorridorFeatureLineAndLetsTheUserChooseOne()
+        public void TerminatorPickNamesSiteOrCorridorFeatureLineAndLetsTheUserChooseOne()
         {
             // Loose (y=6) belongs to no site.
             Open("featureline Loose 0,6,100.24 20,6,100.24\n" + Plane);
@@ -123,7 +123,7 @@ namespace Aquaplaning.Tests
         }
 
         [Fact]
-        public void Job5_EachPickTracesAFlowPathOrARedCrossUntilEnter()
+        public void EachPickTracesAFlowPathOrARedCrossUntilEnter()
         {
             Open();
             frmDrip form = Window();
@@ -141,7 +141,7 @@ namespace Aquaplaning.Tests
         }
 
         [Fact]
-        public void Job6_DripSavesSettingsCutsThePathAndShowsTheResultAgainstTheLimit()
+        public void DripSavesSettingsCutsThePathAndShowsTheResultAgainstTheLimit()
         {
             Open();
             frmDrip form = Ready();
@@ -172,7 +172,7 @@ namespace Aquaplaning.Tests
         }
 
         [Fact]
-        public void Job7_ReportWritesDripXlsxNextToTheDrawingOnlyForAResult()
+        public void ReportWritesDripXlsxNextToTheDrawingOnlyForAResult()
         {
             Open();
             frmDrip form = Ready();
@@ -195,7 +195,7 @@ namespace Aquaplaning.Tests
         }
 
         [Fact]
-        public void Job8_ClosingTheWindowErasesItsGraphics()
+        public void ClosingTheWindowErasesItsGraphics()
         {
             Open();
             var command = new Commands();
@@ -220,7 +220,7 @@ namespace Aquaplaning.Tests
         }
 
         [Fact]
-        public void Job9_LoggerAndExistingInstanceCheck()
+        public void LoggerAndExistingInstanceCheck()
         {
             Open();
             Logger.LogText("first");
@@ -253,7 +253,7 @@ namespace Aquaplaning.Tests
         }
 
         [Fact]
-        public void Job9_PolylineAndExcelHelpers()
+        public void PolylineAndExcelHelpers()
         {
             Open();
             Database db = AcApp.DocumentManager.MdiActiveDocument.Database;
