@@ -81,7 +81,7 @@ namespace Autodesk.Consulting.C3D.Aquaplaning.Utils
                 int pickBox = Convert.ToInt32(Autodesk.AutoCAD.ApplicationServices.Application.GetSystemVariable("PICKBOX"));
                 // CVPORT holds the current viewport number, and it is passed as the viewport
                 // argument to the screen/world conversions.
-                int viewport = Convert.ToInt32(Autodesk.AutoCAD.ApplicationServices.Application.GetSystemVariable("cvport").ToString());
+                int viewport = Convert.ToInt32(Autodesk.AutoCAD.ApplicationServices.Application.GetSystemVariable("cvport"));
 
                 Point3dCollection ptCol = new Point3dCollection();
 
